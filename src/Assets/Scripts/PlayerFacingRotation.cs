@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum PlayerFacingRotation
+{
+    north,
+    east,
+    south,
+    west
+}

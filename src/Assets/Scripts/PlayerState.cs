@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum PlayerState
+{
+    jump,
+    walk,
+    paused
+}
