@@ -16,8 +16,6 @@ namespace UnityEngine
         public static Vector2 zero => new Vector2(0, 0);
 
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-
-        public override string ToString() => $"({x:F2}, {y:F2})";
     }
 
     public struct Vector3 : IEquatable<Vector3>
@@ -158,8 +156,6 @@ namespace UnityEngine
             }
             return (float)d;
         }
-
-        public override string ToString() => eulerAngles.ToString();
     }
 
     public struct Rect
@@ -186,14 +182,6 @@ namespace UnityEngine
     public struct Color
     {
         public float r, g, b, a;
-
-        public Color(float r, float g, float b, float a = 1)
-        {
-            this.r = r;
-            this.g = g;
-            this.b = b;
-            this.a = a;
-        }
 
         public override string ToString() => $"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})";
     }
