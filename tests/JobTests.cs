@@ -256,7 +256,13 @@ public class JobTests
         Assert.Equal(80, Find("Cog").transform.eulerAngles.z, 1);
         Mesh quad = Get<MeshFilter>("Backdrop").sharedMesh;
         Assert.Equal(4, quad.vertices.Length);
-        Assert.Equal(new[] { 0, 1, 2, 1, 2, 3 }, quad.triangles);
+        //both halves wind the same way, so culling hides neither
+        var turns = new[] { 0, 3 }.Select(t =>
+        {
+            Vector3 a = quad.vertices[quad.triangles[t]], b = quad.vertices[quad.triangles[t + 1]], c = quad.vertices[quad.triangles[t + 2]];
+            return Math.Sign((b.x - a.x) * (c.y - a.y) - (c.x - a.x) * (b.y - a.y));
+        }).ToList();
+        Assert.True(turns[0] != 0 && turns[0] == turns[1]);
         Assert.Equal("Standard", Get<MeshRenderer>("Backdrop").sharedMaterial.shader.name);
 
         Play("Building", "wait 1");

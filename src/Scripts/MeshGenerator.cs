@@ -28,7 +28,7 @@ public class MeshGenerator : MonoBehaviour
 
         mesh.triangles = new int[]
         {
-            0,1,2,1,2,3
+            0,2,1,1,2,3
         };
 
         meshFilter.sharedMesh = mesh;

@@ -52,7 +52,7 @@ public class PerspectiveFlattenCamera : MonoBehaviour
             croppedTextureScreenRect.height = croppedTextureScreenRect.height - croppedTextureScreenRect.y;
 
             Texture2D croppedTexture = new Texture2D((int)croppedTextureScreenRect.width, (int)croppedTextureScreenRect.height, TextureFormat.RGBA32, false);
-            Graphics.CopyTexture(fullTexture, 0, 0, (int)croppedTextureScreenRect.x, (int)croppedTextureScreenRect.y, (int)croppedTextureScreenRect.width, (int)croppedTextureScreenRect.height, croppedTexture, 0, 0, 0, 0);
+            croppedTexture.SetPixels(fullTexture.GetPixels((int)croppedTextureScreenRect.x, (int)croppedTextureScreenRect.y, (int)croppedTextureScreenRect.width, (int)croppedTextureScreenRect.height));
             croppedTexture.Apply();
 
 

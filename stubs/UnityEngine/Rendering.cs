@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (not Unity's code): cameras, textures, materials, meshes, lights, sound and UI.
-// The renderer is not rebuilt: rendering and pixel copies draw nothing; components keep what the scripts set.
+// The renderer is not rebuilt: rendering draws nothing; textures keep their pixels and components keep what the scripts set.
 using System;
 using System.Collections.Generic;
 
@@ -44,11 +44,27 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
+        Color[] pixels;
+
         public Texture2D(int width, int height, TextureFormat format, bool mipChain)
         {
             this.width = width;
             this.height = height;
+            pixels = new Color[width * height];
         }
+
+        //the block's rows, bottom first
+        public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
+        {
+            var block = new Color[blockWidth * blockHeight];
+            for (int row = 0; row < blockHeight; row++)
+            {
+                Array.Copy(pixels, (y + row) * width + x, block, row * blockWidth, blockWidth);
+            }
+            return block;
+        }
+
+        public void SetPixels(Color[] colors) => colors.CopyTo(pixels, 0);
 
         public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps)
         {
@@ -67,13 +83,6 @@ namespace UnityEngine
         {
             this.width = width;
             this.height = height;
-        }
-    }
-
-    public static class Graphics
-    {
-        public static void CopyTexture(Texture src, int srcElement, int srcMip, int srcX, int srcY, int srcWidth, int srcHeight, Texture dst, int dstElement, int dstMip, int dstX, int dstY)
-        {
         }
     }
 
