@@ -17,9 +17,9 @@ public class CodeUtility
             meshRenderer.enabled = enabled;
         }
         Collider[] colliders = gameObject.GetComponentsInChildren<Collider>();
-        foreach (Collider Collider in colliders)
+        foreach (Collider collider in colliders)
         {
-            Collider.enabled = enabled;
+            collider.enabled = enabled;
         }
     }
 }

@@ -18,10 +18,10 @@ public class PerspectiveShatter : MonoBehaviour
     //shatter projection into pieces
     public void Shatter()
     {
-        foreach(MeshRenderer mesh in GetComponentsInChildren<MeshRenderer>())
+        foreach(MeshRenderer meshRenderer in GetComponentsInChildren<MeshRenderer>())
         {
-            mesh.material = new Material(flattenedMaterial);
-            mesh.material.SetTexture("_MainTex", croppedTexture);
+            meshRenderer.material = new Material(flattenedMaterial);
+            meshRenderer.material.SetTexture("_MainTex", croppedTexture);
         }
         quad.SetActive(false);
 
