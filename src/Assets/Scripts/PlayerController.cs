@@ -66,8 +66,7 @@ public class PlayerController : MonoBehaviour
     private void FixedUpdate()
     {
         myBody.MovePosition(myBody.position + moveDirection * speed * Time.deltaTime);
-        Quaternion q = myBody.rotation;
-        switch ((int)q.eulerAngles.y)
+        switch ((int)myBody.rotation.eulerAngles.y)
         {
             case 0:
                 currentFacingRotation = PlayerFacingRotation.south;
